@@ -15,8 +15,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> scene = new List<GameObject>();
-        static readonly List<(MonoBehaviour owner, string method, float rate)> repeating = new List<(MonoBehaviour, string, float)>();
-        static readonly List<float> due = new List<float>();
+        static readonly List<Repeating> repeating = new List<Repeating>();
         static readonly Dictionary<Object, float> doomed = new Dictionary<Object, float>(ReferenceEqualityComparer.Instance);
 
         /// <summary>
@@ -35,12 +34,12 @@ namespace UnityEngine
             foreach (var message in new[] { "FixedUpdate", "Update" })
                 foreach (var behaviour in Behaviours().Where(b => b.started))
                     Send(behaviour, message);
-            for (int i = 0; i < repeating.Count; i++)
+            foreach (var call in repeating.ToList())
             {
-                while (repeating[i].owner && due[i] <= Time.realtimeSinceStartup)
+                while (call.owner && call.due <= Time.realtimeSinceStartup)
                 {
-                    due[i] += repeating[i].rate;
-                    Send(repeating[i].owner, repeating[i].method);
+                    call.due += call.rate;
+                    Send(call.owner, call.method);
                 }
             }
             GUI.drawn.Clear();
@@ -65,7 +64,6 @@ namespace UnityEngine
             foreach (var go in scene.ToList())
                 DestroyNow(go);
             repeating.Clear();
-            due.Clear();
             doomed.Clear();
             Time.realtimeSinceStartup = 0;
             Input.axes.Clear();
@@ -85,11 +83,15 @@ namespace UnityEngine
                 method.Invoke(target, method.GetParameters().Length == 1 ? new[] { argument } : null);
         }
 
-        internal static void Repeat(MonoBehaviour owner, string method, float time, float rate)
+        sealed class Repeating
         {
-            repeating.Add((owner, method, rate));
-            due.Add(Time.realtimeSinceStartup + time);
+            public MonoBehaviour owner;
+            public string method;
+            public float due, rate;
         }
+
+        internal static void Repeat(MonoBehaviour owner, string method, float time, float rate) =>
+            repeating.Add(new Repeating { owner = owner, method = method, due = Time.realtimeSinceStartup + time, rate = rate });
 
         internal static void Destroy(Object target, float t)
         {
