@@ -76,8 +76,8 @@ public class Stage
         var muzzles = new Transform[offsets.Length];
         for (int i = 0; i < offsets.Length; i++)
         {
-            muzzles[i] = Make("vt" + i, 0, 0).transform;
-            muzzles[i].position = body.transform.position + offsets[i];
+            var at = body.transform.position + offsets[i];
+            muzzles[i] = Make("vt" + i, at.x, at.y).transform;
             muzzles[i].parent = body.transform;
         }
         return muzzles;

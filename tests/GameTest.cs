@@ -30,7 +30,8 @@ public abstract class GameTest
 
     protected static void Touch(GameObject hero, GameObject other) => hero.SendMessage("OnCollisionEnter2D", new Collision2D(other));
 
-    protected static void Hit(GameObject shot, GameObject target) => shot.SendMessage("OnTriggerEnter2D", target.GetComponent<BoxCollider2D>());
+    /// <summary>The trigger the engine sends when the receiver (a shot, or the hero) overlaps the other object's collider.</summary>
+    protected static void Hit(GameObject receiver, GameObject other) => receiver.SendMessage("OnTriggerEnter2D", other.GetComponent<BoxCollider2D>());
 
     protected static GameObject Spawn(GameObject prefab, float x = 0) => (GameObject)Object.Instantiate(prefab, new Vector3(x, 0, 0), Quaternion.identity);
 

@@ -132,14 +132,14 @@ public class JobTests : GameTest
         var shot = Spawn(prefab, 5);
         Play(2);
         Assert.Equal(4f, shot.transform.position.x);
-        stage.hero.SendMessage("OnTriggerEnter2D", shot.GetComponent<BoxCollider2D>());
+        Hit(stage.hero, shot);
         Play();
         Assert.True(anim.GetBool("chet"));
         Assert.False(ControlPlayer1.hoatdong);
         Assert.False(shot);
 
         var ignored = Spawn(prefab, 5);
-        stage.hero.SendMessage("OnTriggerEnter2D", ignored.GetComponent<BoxCollider2D>());
+        Hit(stage.hero, ignored);
         Touch(stage.hero, stage.goal);
         Play();
         Assert.True(ignored);
@@ -329,7 +329,7 @@ public class JobTests : GameTest
         Assert.Equal(10f, Camera.main.transform.position.x);
 
         var shot = Stage.Solid("bulletdich(Clone)", 80, 0);
-        hero.SendMessage("OnTriggerEnter2D", shot.GetComponent<BoxCollider2D>());
+        Hit(hero, shot);
         Play();
         Assert.True(anim.GetBool("chet"));
         Assert.False(shot);
