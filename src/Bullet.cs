@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,10 +9,14 @@ public class Bullet : MonoBehaviour
 	float startTime;
 	Vector3 chieu;
 	/// <summary>
-	/// One hit counter shared by every Bullet and every enemy name, reset to 0 only when an enemy
-	/// is destroyed.
+	/// Hits taken by the enemy that this shot touches, read from sodanTheoDich and reset to 0 when
+	/// that enemy is destroyed.
 	/// </summary>
 	public static int sodan;
+	/// <summary>
+	/// Each enemy's hits so far, so hits on one enemy never count toward another.
+	/// </summary>
+	static Dictionary<GameObject, int> sodanTheoDich = new Dictionary<GameObject, int>();
 	public AudioClip no;
 
 
@@ -41,12 +46,15 @@ public class Bullet : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D col2)
 	{
+		sodanTheoDich.TryGetValue(col2.gameObject, out sodan);
 		if (col2.gameObject.name == "dich8" ) 
 	{ sodan++;//số lượt bắn vào 1 enemy
 		// A hit that doesn't kill removes the bullet at once. A killing hit delays removal 0.8s so
-		// the bullet's own audio can play the explosion.
+		// the bullet's own audio can play the explosion, and turns its collider off so it hits no
+		// other enemy meanwhile.
 		if(sodan>=3)
 		{Destroy (gameObject,0.8f);//destroy viên đạn
+		collider2D.enabled = false;
 		audio.PlayOneShot (no);//tiếng nổ khi trúng enemy
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+100);//tăng số điểm khi bắn trúng enemy
 		Destroy(col2.gameObject);//destroy enemy khi trúng đạn 3 lần
@@ -65,6 +73,7 @@ public class Bullet : MonoBehaviour
 			audio.PlayOneShot (no);
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+100);
 			Destroy (gameObject,0.8f);
+			collider2D.enabled = false;
 			Destroy(col2.gameObject);
 			Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f);
 
@@ -83,6 +92,7 @@ public class Bullet : MonoBehaviour
 		{
 			audio.PlayOneShot (no);
 			Destroy (gameObject,0.8f);
+			collider2D.enabled = false;
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+200);
 		Destroy(col2.gameObject);
 	  	Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f);
@@ -100,6 +110,7 @@ public class Bullet : MonoBehaviour
 		if(sodan>=3)
 		{	audio.PlayOneShot (no);
 			Destroy (gameObject,0.8f);
+			collider2D.enabled = false;
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+200);
 		Destroy(col2.gameObject);
 	  	Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f);
@@ -117,6 +128,7 @@ public class Bullet : MonoBehaviour
 		if(sodan>=5)
 		{	audio.PlayOneShot (no);
 			Destroy (gameObject,0.8f);
+			collider2D.enabled = false;
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+300);
 		Destroy(col2.gameObject);
 	  	Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f);
@@ -131,6 +143,7 @@ public class Bullet : MonoBehaviour
 	{ 
 		audio.PlayOneShot (no);
 			Destroy (gameObject,0.8f);
+			collider2D.enabled = false;
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+100);
 		Destroy(col2.gameObject);
 	  	Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f); }
@@ -141,6 +154,7 @@ public class Bullet : MonoBehaviour
 	if (col2.gameObject.name == "dich2" ) 
 	{audio.PlayOneShot (no);
 			Destroy (gameObject,0.8f);
+			collider2D.enabled = false;
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+100);
 		Destroy(col2.gameObject);
 	  	Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f); }
@@ -151,6 +165,7 @@ public class Bullet : MonoBehaviour
 		if(sodan>=5)
 		{ audio.PlayOneShot (no);
 			Destroy (gameObject,0.8f);
+			collider2D.enabled = false;
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+300);
 		  Destroy(col2.gameObject);
 	  	  Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f);  sodan=0;
@@ -166,10 +181,12 @@ public class Bullet : MonoBehaviour
 	{
 		audio.PlayOneShot (no);
 		Destroy (gameObject,0.8f);
+		collider2D.enabled = false;
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+100);
-			Destroy (gameObject,0.5f);
+			Destroy (gameObject,0.8f);
 		Destroy(col2.gameObject);
 	  	Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f); }
+		if (sodan > 0) sodanTheoDich[col2.gameObject] = sodan; else sodanTheoDich.Remove(col2.gameObject);
 	}
 
 

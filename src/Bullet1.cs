@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,9 +8,14 @@ public class Bullet1 : MonoBehaviour {
 
 
 	/// <summary>
-	/// Separate from Bullet.sodan, so the two shot types never add to each other's count.
+	/// Separate from Bullet.sodan, so the two shot types never add to each other's count. Holds the
+	/// hits of the enemy being touched, read from sodanTheoDich.
 	/// </summary>
 	public static int sodan;
+	/// <summary>
+	/// Each enemy's hits so far, so hits on one enemy never count toward another.
+	/// </summary>
+	static Dictionary<GameObject, int> sodanTheoDich = new Dictionary<GameObject, int>();
 
 
 	// Use this for initialization
@@ -27,6 +33,7 @@ public class Bullet1 : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D col2)
 	{
+		sodanTheoDich.TryGetValue(col2.gameObject, out sodan);
 		if (col2.gameObject.name == "dich8" ) 
 	{ sodan++;
 			// The bullet always goes on contact. Only the enemy waits for the threshold.
@@ -134,6 +141,7 @@ public class Bullet1 : MonoBehaviour {
 			Destroy(col2.gameObject);
 		 
 	}
+		if (sodan > 0) sodanTheoDich[col2.gameObject] = sodan; else sodanTheoDich.Remove(col2.gameObject);
 	}
 
 }

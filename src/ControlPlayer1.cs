@@ -47,8 +47,8 @@ public class ControlPlayer1 : MonoBehaviour
     public static int somang;
 
     /// <summary>
-    /// False while the hero is dead. Hits and the goal are ignored until handleTimeChet sets it
-    /// back to true.
+    /// False while the hero is dead. Hits and the goal are ignored, and Fire shoots nothing, until
+    /// handleTimeChet sets it back to true.
     /// </summary>
     public static bool hoatdong;
 
@@ -75,8 +75,7 @@ public class ControlPlayer1 : MonoBehaviour
         Camera.main.aspect = 5.0f / 3.0f;
         anim = GetComponent<Animator>();
         huongdan = new Vector3(1, 0, 0);
-        // Fire runs every 0.3 s from the first frame. Nothing here stops it, so shooting goes on
-        // while the hero is dead.
+        // Fire runs every 0.3 s from the first frame and shoots only while hoatdong is true.
         InvokeRepeating("Fire", 0, 0.3f);
         vtdan = 0;
         hoatdong = true;
@@ -90,6 +89,8 @@ public class ControlPlayer1 : MonoBehaviour
 
     void Fire()
     {
+        if (hoatdong == false)
+            return;
 		audio.PlayOneShot(fire);
         // Spawns the current weapon at the muzzle chosen by vtdan. vt must hold at least five
         // transforms because vtdan goes up to 4.

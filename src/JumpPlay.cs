@@ -35,10 +35,13 @@ public class JumpPlay : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Leaving any collider clears jump, not only map4.
+	/// Leaving map4 clears jump.
 	/// </summary>
 	void OnCollisionExit2D(Collision2D col1)
 	{
-		jump=false;
+		if(col1.gameObject.name=="map4")
+		{
+			jump=false;
+		}
 	}
 }

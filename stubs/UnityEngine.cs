@@ -245,6 +245,7 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public AudioSource audio => GetComponent<AudioSource>();
         public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
+        public Collider2D collider2D => GetComponent<Collider2D>();
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     }
 
@@ -342,6 +343,7 @@ namespace UnityEngine
 
     public class Collider2D : Component
     {
+        public bool enabled = true;
     }
 
     public class BoxCollider2D : Collider2D

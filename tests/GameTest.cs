@@ -4,7 +4,7 @@ using Xunit;
 // The game's state is static, as in the engine: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on an empty scene, with no saved settings and no weapon or hit count carried over.</summary>
+/// <summary>Each test starts on an empty scene, with no saved settings and no weapon carried over.</summary>
 public abstract class GameTest
 {
     protected const float Frame = 0.125f;
@@ -15,8 +15,6 @@ public abstract class GameTest
         PlayerPrefs.DeleteAll();
         ControlPlayer1.homdan = 0;
         ControlPlayer1.time = 1;
-        Bullet.sodan = 0;
-        Bullet1.sodan = 0;
     }
 
     protected static void Play(int frames = 1)
@@ -30,8 +28,12 @@ public abstract class GameTest
 
     protected static void Touch(GameObject hero, GameObject other) => hero.SendMessage("OnCollisionEnter2D", new Collision2D(other));
 
-    /// <summary>The trigger the engine sends when the receiver (a shot, or the hero) overlaps the other object's collider.</summary>
-    protected static void Hit(GameObject receiver, GameObject other) => receiver.SendMessage("OnTriggerEnter2D", other.GetComponent<BoxCollider2D>());
+    /// <summary>The trigger the engine sends when the receiver (a shot, or the hero) overlaps the other object's collider with its own enabled one.</summary>
+    protected static void Hit(GameObject receiver, GameObject other)
+    {
+        if (receiver.GetComponentInChildren<Collider2D>().enabled)
+            receiver.SendMessage("OnTriggerEnter2D", other.GetComponent<BoxCollider2D>());
+    }
 
     protected static GameObject Spawn(GameObject prefab, float x = 0) => (GameObject)Object.Instantiate(prefab, new Vector3(x, 0, 0), Quaternion.identity);
 

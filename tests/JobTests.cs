@@ -71,8 +71,11 @@ public class JobTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("score"));
         var kill = Spawn(prefab);
         Hit(kill, enemy);
+        var next = Stage.Solid("dich1", 5.5f, 1);
+        Hit(kill, next);
         Play();
         Assert.False(enemy);
+        Assert.True(next);
         Assert.Equal(200, PlayerPrefs.GetInt("score"));
         Assert.Equal("no", kill.GetComponent<AudioSource>().played.Single().name);
         var explosion = Object.FindObjectsOfType<Transform>().Single(t => t.gameObject.name == "die(Clone)").gameObject;
@@ -246,9 +249,13 @@ public class JobTests : GameTest
         Play();
         stage.jumpButton.Press();
         Assert.False(anim.GetBool("nhay"));
-        stage.hero.SendMessage("OnCollisionExit2D", new Collision2D(stage.enemy));
+        stage.hero.SendMessage("OnCollisionExit2D", new Collision2D(stage.pickup));
         stage.joystick.On_Manual(new Vector2(0, 0));
         Play();
+        stage.jumpButton.Press();
+        Assert.True(anim.GetBool("nhay"));
+        stage.hero.SendMessage("StopJump");
+        stage.hero.SendMessage("OnCollisionExit2D", new Collision2D(stage.ground));
         stage.jumpButton.Press();
         Assert.False(anim.GetBool("nhay"));
 

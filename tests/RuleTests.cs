@@ -91,7 +91,7 @@ public class RuleTests : GameTest
         Assert.Equal(stage < 10 ? stage : 0, PlayerPrefs.GetInt("molevel"));
     }
 
-    /// <summary>Hits that each enemy takes from either shot type, and what a standard shot's kill scores.</summary>
+    /// <summary>Hits that each enemy takes from either shot type, whatever another enemy took, and what a standard shot's kill scores.</summary>
     [Theory]
     [InlineData("dich1", 1, 100)]
     [InlineData("dich2", 1, 100)]
@@ -107,16 +107,21 @@ public class RuleTests : GameTest
         var prefabs = Stage.Shots();
         foreach (bool spread in new[] { false, true })
         {
+            GameObject Shot() => spread ? Spawn(prefabs[2]).GetComponent<Bullets3Toa>().bull2 : Spawn(prefabs[0]);
+            var other = Stage.Solid(name, 3, 0);
+            for (int i = 1; i < hits; i++)
+                Hit(Shot(), other);
             var enemy = Stage.Solid(name, 2, 0);
             for (int i = 1; i <= hits; i++)
             {
                 Assert.True(enemy);
-                var shot = spread ? Spawn(prefabs[2]).GetComponent<Bullets3Toa>().bull2 : Spawn(prefabs[0]);
+                var shot = Shot();
                 Hit(shot, enemy);
                 Play();
                 Assert.Equal(spread || i < hits, !shot);
             }
             Assert.False(enemy);
+            Assert.True(other);
             Assert.Equal(score, PlayerPrefs.GetInt("score"));
         }
     }
