@@ -131,7 +131,7 @@ public class ControlPlayer1 : MonoBehaviour
             pos = false;
         }
         // toa do cua joystick 
-        angle = Mathf.Atan2(myJoystick.JoystickAxis.y, myJoystick.JoystickAxis.x) * 57.29578f;
+        angle = Mathf.Atan2(myJoystick.JoystickAxis.y, myJoystick.JoystickAxis.x) * Mathf.Rad2Deg;
         // Sectors are 30 or 60 degrees wide, tested from the top down. Each branch sets the muzzle
         // index, the shot direction, exactly one animator flag, the hitbox and the joystick speed.
         if (angle > 150)

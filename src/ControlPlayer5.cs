@@ -77,7 +77,7 @@ public class ControlPlayer5 : MonoBehaviour
             pos = false;
         }
         // toa do cua joystick 
-        angle = Mathf.Atan2(myJoystick.JoystickAxis.y, myJoystick.JoystickAxis.x) * 57.29578f;
+        angle = Mathf.Atan2(myJoystick.JoystickAxis.y, myJoystick.JoystickAxis.x) * Mathf.Rad2Deg;
         if (angle > 150)
         {
             vtdan = 0;
