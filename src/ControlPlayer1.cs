@@ -84,7 +84,7 @@ public class ControlPlayer1 : MonoBehaviour
 		//ad
 		jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
-		ExitGame.a();
+		ExitGame.AddToScene();
     }
 
     void Fire()

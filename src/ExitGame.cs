@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Leaves the game on Android's back button, which reaches the engine as Escape. ControlPlayer1
-/// puts one into each stage through a().
+/// puts one into each stage through AddToScene().
 /// </summary>
 public class ExitGame : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class ExitGame : MonoBehaviour
     /// <summary>
     /// Adds one ExitGame to the scene. Calling it again while that one lives adds none.
     /// </summary>
-    public static void a()
+    public static void AddToScene()
     {
         if (instance == null)
         {

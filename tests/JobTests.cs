@@ -412,7 +412,7 @@ public class JobTests : GameTest
         new Stage();
         Play(2);
         Assert.Single(Object.FindObjectsOfType<ExitGame>());
-        ExitGame.a();
+        ExitGame.AddToScene();
         Assert.Single(Object.FindObjectsOfType<ExitGame>());
         Play();
         Assert.False(Application.quitCalled);
