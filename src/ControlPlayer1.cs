@@ -121,13 +121,13 @@ public class ControlPlayer1 : MonoBehaviour
         // when the stick is released.
         if (myJoystick.JoystickAxis.x > 0)
         {
-            Flip1();
+            FaceRight();
             pos = true;
         }
         else
             if (myJoystick.JoystickAxis.x < 0)
         {
-            Flip();
+            FaceLeft();
             pos = false;
         }
         // toa do cua joystick 
@@ -275,12 +275,12 @@ public class ControlPlayer1 : MonoBehaviour
                 vtdan = 0;
                 if (!pos)
                 {
-                    Flip();
+                    FaceLeft();
                     huongdan = new Vector3(-1, 0, 0);
                 }
                 else
                 {
-                    Flip1();
+                    FaceRight();
                     huongdan = new Vector3(1, 0, 0);
                 }
                 anim.SetBool("di", false);
@@ -296,16 +296,16 @@ public class ControlPlayer1 : MonoBehaviour
 
     }
     /// <summary>
-    /// Faces left by forcing scale.x to -1. Flip1 forces +1, so repeated calls never toggle the
+    /// Faces left by forcing scale.x to -1. FaceRight forces +1, so repeated calls never toggle the
     /// facing.
     /// </summary>
-    void Flip()
+    void FaceLeft()
     {
         Vector3 thisScale = transform.localScale;
         thisScale.x = -1;
         transform.localScale = thisScale;
     }
-    void Flip1()
+    void FaceRight()
     {
         Vector3 thisScale = transform.localScale;
         thisScale.x = 1;

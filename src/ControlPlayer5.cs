@@ -67,13 +67,13 @@ public class ControlPlayer5 : MonoBehaviour
         }
         if (myJoystick.JoystickAxis.x > 0)
         {
-            Flip1();
+            FaceRight();
             pos = true;
         }
         else
             if (myJoystick.JoystickAxis.x < 0)
         {
-            Flip();
+            FaceLeft();
             pos = false;
         }
         // toa do cua joystick 
@@ -214,12 +214,12 @@ public class ControlPlayer5 : MonoBehaviour
                 vtdan = 0;
                 if (!pos)
                 {
-                    Flip();
+                    FaceLeft();
                     huongdan = new Vector3(-1, 0, 0);
                 }
                 else
                 {
-                    Flip1();
+                    FaceRight();
                     huongdan = new Vector3(1, 0, 0);
                 }
                 anim.SetBool("di", false);
@@ -234,15 +234,15 @@ public class ControlPlayer5 : MonoBehaviour
 
     }
     /// <summary>
-    /// Forces the facing to the left. Flip1 forces the right.
+    /// Forces the facing to the left. FaceRight forces the right.
     /// </summary>
-    void Flip()
+    void FaceLeft()
     {
         Vector3 thisScale = transform.localScale;
         thisScale.x = -1;
         transform.localScale = thisScale;
     }
-    void Flip1()
+    void FaceRight()
     {
         Vector3 thisScale = transform.localScale;
         thisScale.x = 1;
