@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 public class JobTests : GameTest
 {
     [Fact]
-    public void Job01_StickAimsMovesAndFacesTheHeroAndTheCameraFollows()
+    public void StickAimsMovesAndFacesTheHeroAndTheCameraFollows()
     {
         var stage = new Stage();
         var hero = stage.hero.transform;
@@ -32,7 +32,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_HeroFiresTheCurrentWeaponFromTheMuzzleEvery03Seconds()
+    public void HeroFiresTheCurrentWeaponFromTheMuzzleEvery03Seconds()
     {
         var stage = new Stage();
         Play();
@@ -47,7 +47,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_StandardShotFliesOneSecondAndKillsDich3OnTheThirdHit()
+    public void StandardShotFliesOneSecondAndKillsDich3OnTheThirdHit()
     {
         var prefab = Stage.Shots()[0];
         ControlPlayer1.huongdan = new Vector3(1, 1, 0);
@@ -85,7 +85,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_PickupsChangeTheWeaponEvenWhileTheHeroIsDead()
+    public void PickupsChangeTheWeaponEvenWhileTheHeroIsDead()
     {
         var stage = new Stage();
         Play();
@@ -100,7 +100,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_SpreadShotFansItsThreeShotsAlongTheAimAndLastsOneSecond()
+    public void SpreadShotFansItsThreeShotsAlongTheAimAndLastsOneSecond()
     {
         ControlPlayer1.huongdan = new Vector3(1, 0, 0);
         ControlPlayer1.angle = 0;
@@ -124,7 +124,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_EnemyShotFliesLeftAndLocksTheHeroForAboutOneSecond()
+    public void EnemyShotFliesLeftAndLocksTheHeroForAboutOneSecond()
     {
         var stage = new Stage();
         var anim = stage.hero.GetComponent<Animator>();
@@ -156,7 +156,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_DeathsTakeTheLivesOneByOneAndTheLastRemovesTheHeroWithOneAd()
+    public void DeathsTakeTheLivesOneByOneAndTheLastRemovesTheHeroWithOneAd()
     {
         var stage = new Stage();
         var anim = stage.hero.GetComponent<Animator>();
@@ -192,7 +192,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_GoalSavesTheStageAndLoadsTheNextWithOneAdAStage()
+    public void GoalSavesTheStageAndLoadsTheNextWithOneAdAStage()
     {
         var stage = new Stage();
         PlayerPrefs.SetString("tenman", "Man_1");
@@ -208,7 +208,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_EnemiesWalkLeftWithinFourUnitsAndFlyersFallWithinTwo()
+    public void EnemiesWalkLeftWithinFourUnitsAndFlyersFallWithinTwo()
     {
         ControlPlayer1.x = 0;
         var walker = Stage.Make("dich1", 5, 0);
@@ -227,7 +227,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_JumpButtonJumpsOnlyWhileStandingOnMap4AndNotCrouching()
+    public void JumpButtonJumpsOnlyWhileStandingOnMap4AndNotCrouching()
     {
         var stage = new Stage();
         var anim = stage.hero.GetComponent<Animator>();
@@ -265,7 +265,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_JumpWithGroundCheckPassesThroughTheBackgroundWhileAirborne()
+    public void JumpWithGroundCheckPassesThroughTheBackgroundWhileAirborne()
     {
         int play = LayerMask.NameToLayer("play"), background = LayerMask.NameToLayer("background");
         var hero = Stage.Body("hero", 0, 0);
@@ -304,7 +304,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_SecondHeroAimsFiresDiesAndRespawnsByItsOwnRules()
+    public void SecondHeroAimsFiresDiesAndRespawnsByItsOwnRules()
     {
         Stage.Make("Main Camera", 0, 1).AddComponent<Camera>().gameObject.tag = "MainCamera";
         var joystick = Stage.Make("joystick", 0, 0).AddComponent<EasyJoystick>();
@@ -358,7 +358,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_KeyboardAxesDriveTheAssignedJoystick()
+    public void KeyboardAxesDriveTheAssignedJoystick()
     {
         var joystick = Stage.Make("joystick", 0, 0).AddComponent<EasyJoystick>();
         Stage.Make("keys", 0, 0).AddComponent<ManualControl>().Joystick = joystick;
@@ -370,7 +370,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_ExitButtonLoadsStartMenuOnAnyReleaseWhileEnabled()
+    public void ExitButtonLoadsStartMenuOnAnyReleaseWhileEnabled()
     {
         var exit = Stage.Make("exit", 0, 0).AddComponent<ExitButton>();
         var button = Stage.Make("button", 0, 0).AddComponent<EasyButton>();
@@ -390,7 +390,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_GuiLayerScalesToTheScreenAndItsButtonLoadsStartMenu()
+    public void GuiLayerScalesToTheScreenAndItsButtonLoadsStartMenu()
     {
         Screen.width = 2048;
         Screen.height = 1536;
@@ -407,7 +407,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_EachStagePutsOneExitGameThatQuitsOnTheBackKey()
+    public void EachStagePutsOneExitGameThatQuitsOnTheBackKey()
     {
         new Stage();
         Play(2);
