@@ -183,7 +183,6 @@ public class Bullet : MonoBehaviour
 		Destroy (gameObject,0.8f);
 		collider2D.enabled = false;
 			PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+100);
-			Destroy (gameObject,0.8f);
 		Destroy(col2.gameObject);
 	  	Destroy(Instantiate(die,col2.gameObject.transform.position,Quaternion.identity),0.5f); }
 		if (sodan > 0) sodanTheoDich[col2.gameObject] = sodan; else sodanTheoDich.Remove(col2.gameObject);
